@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Music plays on this object's AudioSource; effects play on the AudioSource of its first child, so
