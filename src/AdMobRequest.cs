@@ -29,6 +29,16 @@ public class AdMobRequest : MonoBehaviour
 		this.rewardBasedVideo.OnAdClosed += this.HandleOnAdClosed;
 	}
 
+	private void OnDestroy()
+	{
+		// RewardBasedVideoAd.Instance outlives the scene: a reloaded scene's handlers would run
+		// beside these.
+		this.rewardBasedVideo.OnAdLoaded -= this.HandleOnAdLoaded;
+		this.rewardBasedVideo.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad;
+		this.rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+		this.rewardBasedVideo.OnAdClosed -= this.HandleOnAdClosed;
+	}
+
 	public void hideBanner()
 	{
 		bannerView.Destroy();

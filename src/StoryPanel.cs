@@ -155,7 +155,7 @@ public class StoryPanel : MonoBehaviour
         goWhite = false;
         showComputer = false;
         isEnding = false;
-        popUp = false;
+        popUp = true;
         textUI.rectTransform.anchoredPosition = new Vector2(0, -56);
     }
     public void showUpgrade(int version)
@@ -235,7 +235,7 @@ public class StoryPanel : MonoBehaviour
     void updateShowText()
     {
         // A page is done when fully revealed, or at once when popUp is off; only the ending
-        // reveals text character by character.
+        // and the prologue reveal text character by character.
         if (textLenght >= targetText[textpage].Length || !popUp)
         {
             if (!final)
