@@ -10,7 +10,7 @@ using Xunit;
 /// <summary>
 /// Loads the game as the example host does and reads what the player would see and hear.
 /// </summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
 	readonly StringWriter printed = new StringWriter ();
 
@@ -20,13 +20,19 @@ public abstract class GameTest
 	}
 
 	/// <summary>
-	/// What was printed since the last call.
+	/// What was printed since the last call, which holds no exception that the game threw.
 	/// </summary>
 	protected string Printed ()
 	{
 		string s = printed.ToString ();
 		printed.GetStringBuilder ().Clear ();
+		Assert.DoesNotContain ("Exception: ", s);
 		return s;
+	}
+
+	public void Dispose ()
+	{
+		Printed ();
 	}
 
 	protected static GameManager gm => GameManager._instance;

@@ -302,7 +302,7 @@ public class Jobs : GameTest
 		string prefs = Path.GetTempFileName ();
 		File.Delete (prefs);
 		Play (prefs);
-		Host.Tap ();
+		gm.addExp (401, false);
 		gm.levelupAuto (true);
 		gm.addSuperUseTime ();
 		Host.Press ("cameraFollow");
@@ -310,7 +310,8 @@ public class Jobs : GameTest
 		Host.Press ("sound");
 		Host.Start (prefs);
 		Host.Wait (4.2f);
-		Assert.Equal ("1/400", Text ("expText"));
+		Assert.Equal ("1/800", Text ("expText"));
+		Assert.Equal ("北寒伺服器", Text ("versionText"));
 		Assert.Equal (1, gm.autoLevel);
 		Assert.EndsWith ("充能: 2", Text ("superText"));
 		Assert.Equal (1.5f, Camera.main.orthographicSize);

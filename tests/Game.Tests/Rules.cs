@@ -71,6 +71,21 @@ public class Rules : GameTest
 	}
 
 	[Fact]
+	public void AVideoAfterAResetRewardsOnce ()
+	{
+		Play ();
+		for (int run = 0; run < 2; run++) {
+			gm.uim.uiSuperPanel.showPanel (true);
+			Host.Wait (0.5f);
+			Host.Press ("superVideo");
+			Assert.EndsWith ("充能: 2", Text ("superText"));
+			gm.resetGame ();
+			Host.Wait (6.3f);
+			CloseStory ();
+		}
+	}
+
+	[Fact]
 	public void UpgradeInfoReadsMaxAtSevenAndHidesTheButtonsAboveIt ()
 	{
 		Play ();
