@@ -370,9 +370,9 @@ public class StoryPanel : MonoBehaviour
             GameManager._instance.sm.playUpgradeSound(1);
             textUI.transform.GetChild(0).GetComponent<Text>().text = (pttComment.getTime(GameManager._instance.version));
 
-            // Version 1 maps to index 0, and the array has six entries. Empty entries never show,
-            // and the chance is 0.00025 per flash.
-            int popUpTheEasterEggText = GameManager._instance.version - 1;
+            // Versions 0 (the opening) and 1 map to index 0, and the array has six entries. Empty
+            // entries never show, and the chance is 0.00025 per flash.
+            int popUpTheEasterEggText = Mathf.Max(0, GameManager._instance.version - 1);
             if (Random.value <= 0.00025f && easterEgg[popUpTheEasterEggText] != "")
             {
                 easterEggUI.transform.GetChild(0).GetComponent<Text>().text = easterEgg[popUpTheEasterEggText];
