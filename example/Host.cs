@@ -93,7 +93,7 @@ public static class Host
 			string[] w = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 			float[] n = w.Skip (1).Select (s => float.TryParse (s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0).ToArray ();
 			switch (w.Length > 0 ? w [0] : "") {
-			case "wait":
+			case "wait" when n.Length >= 1:
 				Wait (n [0]);
 				break;
 			case "tap":
@@ -102,10 +102,10 @@ public static class Host
 				else
 					Tap ();
 				break;
-			case "drag":
+			case "drag" when n.Length >= 3:
 				Drag (n [0], n [1], n [2]);
 				break;
-			case "press":
+			case "press" when w.Length >= 2:
 				if (!Press (w [1]))
 					Console.WriteLine ("can't press " + w [1]);
 				break;
