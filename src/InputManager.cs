@@ -147,8 +147,7 @@ public class InputManager : MonoBehaviour
         if (hit)
         {
             Debug.Log("hit");
-            Transform t = hit.transform;
-            return t;
+            return hit.transform;
         }
         return null;
     }

@@ -14,8 +14,7 @@ public class StoryLoader {
   };
 
   public StoryLoader() {
-    string p = "story";
-    story = ((TextAsset)Resources.Load(p)).text.Split(';');
+    story = ((TextAsset)Resources.Load("story")).text.Split(';');
   }
 
   public string decode(string n, bool getTime = false, int index = 0) {

@@ -368,7 +368,7 @@ public class StoryPanel : MonoBehaviour
             timer = 0;
             whiteLight.enabled = false;
             GameManager._instance.sm.playUpgradeSound(1);
-            textUI.transform.GetChild(0).GetComponent<Text>().text = (pttComment.getTime(GameManager._instance.version));
+            textUI.transform.GetChild(0).GetComponent<Text>().text = pttComment.getTime(GameManager._instance.version);
 
             // Versions 0 (the opening) and 1 map to index 0, and the array has six entries. Empty
             // entries never show, and the chance is 0.00025 per flash.
@@ -379,8 +379,7 @@ public class StoryPanel : MonoBehaviour
                 easterEggUI.SetActive(true);
             }
         }
-        Color c = new Color(1, 1, 1, timer);
-        whiteLight.color = c;
+        whiteLight.color = new Color(1, 1, 1, timer);
     }
     void updateEndScene()
     {
