@@ -372,10 +372,10 @@ public class StoryPanel : MonoBehaviour
 
             // Versions 0 (the opening) and 1 map to index 0, and the array has six entries. Empty
             // entries never show, and the chance is 0.00025 per flash.
-            int popUpTheEasterEggText = Mathf.Max(0, GameManager._instance.version - 1);
-            if (Random.value <= 0.00025f && easterEgg[popUpTheEasterEggText] != "")
+            int easterEggIndex = Mathf.Max(0, GameManager._instance.version - 1);
+            if (Random.value <= 0.00025f && easterEgg[easterEggIndex] != "")
             {
-                easterEggUI.transform.GetChild(0).GetComponent<Text>().text = easterEgg[popUpTheEasterEggText];
+                easterEggUI.transform.GetChild(0).GetComponent<Text>().text = easterEgg[easterEggIndex];
                 easterEggUI.SetActive(true);
             }
         }
